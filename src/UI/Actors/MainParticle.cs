@@ -1,0 +1,34 @@
+using UnityEngine;
+using UnityEngine.UI;
+using FenleZo.FindDiff.Model;
+
+namespace FenleZo.FindDiff.UI.Actors
+{
+	/// <summary>
+	/// Singleton wrapper for the particle system played behind the popups.
+	/// </summary>
+	[DisallowMultipleComponent]
+	[SelectionBaseAttribute]
+	public class MainParticle : Singleton<MainParticle>
+	{
+		/////////////////////////////////////////////////////////////////////////////////////////
+		ParticleSystem particleSystem;
+
+		/////////////////////////////////////////////////////////////////////////////////////////
+		void Awake()
+		{
+			particleSystem = this.GetComponent<ParticleSystem>();
+		}
+
+		/////////////////////////////////////////////////////////////////////////////////////////
+		public void Play()
+		{
+			particleSystem.Play();
+		}
+
+		public void Stop()
+		{
+			particleSystem.Stop();
+		}
+	}
+}

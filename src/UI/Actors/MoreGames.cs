@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.UI;
+using FenleZo.FindDiff.Model;
+using FenleZo.FindDiff.Model.Manager;
+
+namespace FenleZo.FindDiff.UI.Actors
+{
+	/// <summary>
+	/// Lobby buttons that open the more-games URL; each logs its own event first.
+	/// </summary>
+	public class MoreGames : MonoBehaviour
+	{
+		/////////////////////////////////////////////////////////////////////////////////////////
+		public void OpenMoreGamesLogo()
+		{
+			AnalyticsMediator.Instance.LogEvent("Lobby", "MoreGames.Logo");
+
+			OpenMoreGames();
+		}
+
+		public void OpenMoreGamesButton()
+		{
+			AnalyticsMediator.Instance.LogEvent("Lobby", "MoreGames.Plus");
+
+			OpenMoreGames();
+		}
+
+		void OpenMoreGames()
+		{
+			Application.OpenURL(User.Instance.gameConfig.MoreGamesUrl);
+		}
+	}
+}
