@@ -164,7 +164,7 @@ namespace FenleZo.FindDiff.Model {
 			rewardedAnswers = JsonConvert.DeserializeObject<List<int>>(rewardedAnswersStorage.value);
             // A missing rewarded list, or one shorter than the configured count, is drawn again
             // and overwritten in storage.
-            if(rewardedAnswers == null || rewardedAnswers.Count < Singleton<Manager.User>.Instance.gameConfig.levelCompleteHintsReward) {
+            if(rewardedAnswers == null || rewardedAnswers.Count < Singleton<Manager.User>.Instance.gameConfig.LevelHintsReward) {
                 ChooseRewardedAnswers();
             }
 		}
