@@ -131,6 +131,7 @@ namespace FenleZo.FindDiff.Example {
 			gameConfig.checkGamesInteval = 3;
 			gameConfig.hintParticlePrefab = ParticlePrefab("HintParticle", true);
 			gameConfig.levelDoneParticlePrefab = ParticlePrefab("LevelDoneParticle", false);
+			gameConfig.levelDoneParticlePrefab.transform.localPosition = new Vector3(0, 0, -10);
 
 			themeConfig = ScriptableObject.CreateInstance<ThemeConfig>();
 			themeConfig.lightColor = new Color(1f, 0.9f, 0.6f);

@@ -388,10 +388,12 @@ namespace FenleZo.FindDiff.UI.Actors
 				return;
 			}
 
-			// Every level must be fully solved; any unsolved level stops the scan.
+			// Every level must be fully solved; any unsolved level stops the scan. Progress is read
+			// again, since levels opened by Next are solved through other Level objects.
 			bool isComplete = true;
 			foreach (Level level in LobbyController.Instance.Levels)
 			{
+				level.LoadProgress();
 				if (!level.IsAllAnswersSolved)
 				{
 					isComplete = false;
