@@ -72,7 +72,7 @@ namespace FenleZo.FindDiff.Example {
 		}
 
 		/// <summary>
-		/// A roots starts switched off, so that nothing wakes before the whole scene is set.
+		/// A root starts switched off, so that nothing wakes before the whole scene is set.
 		/// </summary>
 		private GameObject Make(string name, GameObject parent, bool rect = true) {
 			GameObject gameObject = rect ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
