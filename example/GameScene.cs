@@ -391,10 +391,12 @@ namespace FenleZo.FindDiff.Example {
 			foreach (GameObject root in roots) {
 				Describe(root.transform, null, text);
 			}
-			text.AppendLine("  zoom " + pictureContents[0].localScale.x.ToString(CultureInfo.InvariantCulture) + "/" + pictureContents[1].localScale.x.ToString(CultureInfo.InvariantCulture)
-				+ ", scroll " + pictures[0].horizontalScrollbar.value.ToString("0.##", CultureInfo.InvariantCulture) + "," + pictures[0].verticalScrollbar.value.ToString("0.##", CultureInfo.InvariantCulture)
-				+ " / " + pictures[1].horizontalScrollbar.value.ToString("0.##", CultureInfo.InvariantCulture) + "," + pictures[1].verticalScrollbar.value.ToString("0.##", CultureInfo.InvariantCulture)
-				+ ", tiles " + levelsParent.GetComponent<GridLayoutGroup>().cellSize + ", picture 1 anchors " + pictures[0].GetComponent<RectTransform>().anchorMin + "-" + pictures[0].GetComponent<RectTransform>().anchorMax);
+			Func<float, string> number = value => value.ToString("0.##", CultureInfo.InvariantCulture);
+			RectTransform picture = pictures[0].GetComponent<RectTransform>();
+			text.AppendLine("  zoom " + number(pictureContents[0].localScale.x) + "/" + number(pictureContents[1].localScale.x)
+				+ ", scroll " + number(pictures[0].horizontalScrollbar.value) + "," + number(pictures[0].verticalScrollbar.value)
+				+ " / " + number(pictures[1].horizontalScrollbar.value) + "," + number(pictures[1].verticalScrollbar.value)
+				+ ", tiles " + levelsParent.GetComponent<GridLayoutGroup>().cellSize + ", picture 1 anchors " + picture.anchorMin + "-" + picture.anchorMax);
 			return text.ToString();
 		}
 

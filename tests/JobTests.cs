@@ -15,13 +15,9 @@ namespace FenleZo.FindDiff.Tests {
 	/// One test a job of shared/JOBS.md, driven as the example's commands drive the scene.
 	/// </summary>
 	public class JobTests : SceneTest {
-		private LevelContainer Tile(int levelId) {
-			return scene.Tile(levelId);
-		}
-
 		private string TileAnswers(int levelId) {
-			UIStateItemMirror mirror = Tile(levelId).imageStateItemMirror;
-			return (mirror.CurrentState == "Complete" ? Tile(levelId).completeAnswersText : Tile(levelId).incompleteAnswersText).text;
+			UIStateItemMirror mirror = scene.Tile(levelId).imageStateItemMirror;
+			return (mirror.CurrentState == "Complete" ? scene.Tile(levelId).completeAnswersText : scene.Tile(levelId).incompleteAnswersText).text;
 		}
 
 		private GameObject HintParticleOn(int answerId) {
@@ -39,7 +35,7 @@ namespace FenleZo.FindDiff.Tests {
 			Assert.Contains("[AudioSource] Music Play theme-music", Log);
 			Assert.True(scene.mainParticle.isPlaying);
 			Assert.Equal("[Appodeal] hide 4", Log.Split('\n').Last(line => line.StartsWith("[Appodeal]")).Trim());
-			Assert.Equal("Level 1", Tile(1).levelLocalizedText.GetComponent<Text>().text);
+			Assert.Equal("Level 1", scene.Tile(1).levelLocalizedText.GetComponent<Text>().text);
 
 			CultureInfo culture = CultureInfo.CurrentUICulture;
 			CultureInfo.CurrentUICulture = new CultureInfo("uk-UA");
@@ -50,25 +46,25 @@ namespace FenleZo.FindDiff.Tests {
 			}
 			Assert.Equal(3, Hints);
 			Assert.Equal(0, Logged("Lobby", "FirstRun"));
-			Assert.Equal("Рівень 1", Tile(1).levelLocalizedText.GetComponent<Text>().text);
+			Assert.Equal("Рівень 1", scene.Tile(1).levelLocalizedText.GetComponent<Text>().text);
 		}
 
 		[Fact]
 		public void LobbyShowsATilePerLevelAndRefreshesWhenComingBack() {
 			Assert.Equal(4, scene.levelsParent.transform.childCount);
 			Assert.NotNull(scene.levelsParent.transform.GetChild(3).GetComponent<MoreGames>());
-			Assert.Equal("Level 3", Tile(3).levelLocalizedText.GetComponent<Text>().text);
+			Assert.Equal("Level 3", scene.Tile(3).levelLocalizedText.GetComponent<Text>().text);
 			Assert.Equal("0/7", TileAnswers(3));
-			Assert.Equal("Incomplete", Tile(3).imageStateItem.CurrentState);
-			Assert.Equal("Levels/3/preview", Tile(3).levelPreviewImage.overrideSprite.name);
+			Assert.Equal("Incomplete", scene.Tile(3).imageStateItem.CurrentState);
+			Assert.Equal("Levels/3/preview", scene.Tile(3).levelPreviewImage.overrideSprite.name);
 
 			Solve(2);
 			Do("tap 0", "back");
-			Assert.Equal("Complete", Tile(2).imageStateItem.CurrentState);
-			Assert.Equal("Complete", Tile(2).imageStateItemMirror.CurrentState);
+			Assert.Equal("Complete", scene.Tile(2).imageStateItem.CurrentState);
+			Assert.Equal("Complete", scene.Tile(2).imageStateItemMirror.CurrentState);
 			Assert.Equal("7/7", TileAnswers(2));
-			Assert.True(Tile(2).completeAnswersText.gameObject.activeSelf);
-			Assert.False(Tile(2).incompleteAnswersText.gameObject.activeSelf);
+			Assert.True(scene.Tile(2).completeAnswersText.gameObject.activeSelf);
+			Assert.False(scene.Tile(2).incompleteAnswersText.gameObject.activeSelf);
 		}
 
 		[Fact]
@@ -384,7 +380,7 @@ namespace FenleZo.FindDiff.Tests {
 		[Fact]
 		public void LocalizedTextsFollowALanguageChange() {
 			Do("lang ru");
-			Assert.Equal("Уровень 2", Tile(2).levelLocalizedText.GetComponent<Text>().text);
+			Assert.Equal("Уровень 2", scene.Tile(2).levelLocalizedText.GetComponent<Text>().text);
 			Do("play 1", "hint", "hint", "hint", "reward");
 			Assert.Equal("Посмотрите видео и получите подсказки: 2", scene.hintsPopup.rewardMessageText.GetComponent<Text>().text);
 		}
