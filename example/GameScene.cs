@@ -310,11 +310,24 @@ namespace FenleZo.FindDiff.Example {
 
 		/////////////////////////////////////////////////////////////////////////////////////////
 		public LevelContainer Tile(int levelId) {
-			return levelsParent.transform.GetChild(levelId - 1).GetComponent<LevelContainer>();
+			return levelId >= 1 && levelId <= levelsParent.transform.childCount ? levelsParent.transform.GetChild(levelId - 1).GetComponent<LevelContainer>() : null;
 		}
 
 		public AnswerZone Zone(int answerId) {
-			return levelController.image.transform.Find(answerId.ToString()).GetComponent<AnswerZone>();
+			Transform zone = levelController.image.transform.Find(answerId.ToString());
+			return zone == null ? null : zone.GetComponent<AnswerZone>();
+		}
+
+		/// <summary>
+		/// A tap reaches only what exists and is shown.
+		/// </summary>
+		private static bool Tap<T>(T target, Action<T> action) where T : Component {
+			if (target == null || !target.gameObject.activeInHierarchy) {
+				Console.WriteLine("Nothing to tap there: no such thing is shown.");
+				return false;
+			}
+			action(target);
+			return true;
 		}
 
 		public void Frames(float seconds) {
@@ -331,38 +344,49 @@ namespace FenleZo.FindDiff.Example {
 			if (words.Length == 0) {
 				return;
 			}
-			Func<int, float> number = i => float.Parse(words[i], CultureInfo.InvariantCulture);
+			int count = " pinch drag resize ".Contains(" " + words[0] + " ") ? 2 : " play replay tap zoom wait ".Contains(" " + words[0] + " ") ? 1 : 0;
+			float[] numbers = new float[count + 1];
+			for (int i = 1; i <= count; i++) {
+				if (i >= words.Length || !float.TryParse(words[i], NumberStyles.Float, CultureInfo.InvariantCulture, out numbers[i])) {
+					Console.WriteLine("'" + words[0] + "' takes " + count + " number(s).");
+					return;
+				}
+			}
 			string argument = words.Length > 1 ? words[1] : string.Empty;
+			bool done = true;
 			switch (words[0] + (words[0] == "hints" || words[0] == "rate" || words[0] == "games" || words[0] == "sound" ? " " + argument : string.Empty)) {
-				case "play": Tile((int)number(1)).PlayLevel(); break;
-				case "replay": Tile((int)number(1)).ReplayLevel(); break;
-				case "tap": Zone((int)number(1)).AnswerClick(); break;
-				case "miss": levelController.WrongAnswer(); break;
-				case "hint": levelController.UseHint(); break;
-				case "reward": levelController.ShowAvailableHintsReward(); break;
-				case "hints yes": hintsPopup.Confirm(); break;
-				case "hints no": hintsPopup.Discard(); break;
-				case "rate sure": rateUsPopup.Sure(); break;
-				case "rate no": rateUsPopup.No(); break;
-				case "rate later": rateUsPopup.MaybeLater(); break;
-				case "games now": moreGamesPopup.ShowNow(); break;
-				case "games later": moreGamesPopup.MaybeLater(); break;
-				case "next": levelController.Next(); break;
-				case "back": levelController.ToLobby(); break;
+				case "play": done = Tap(Tile((int)numbers[1]), tile => tile.PlayLevel()); break;
+				case "replay": done = Tap(Tile((int)numbers[1]), tile => tile.ReplayLevel()); break;
+				case "tap": done = Tap(Zone((int)numbers[1]), zone => zone.AnswerClick()); break;
+				case "miss": done = Tap(levelController.image, image => levelController.WrongAnswer()); break;
+				case "hint": done = Tap(levelController.hintsStateItem.transform.Find("HintButton"), button => levelController.UseHint()); break;
+				case "reward": done = Tap(levelController.hintsStateItem.transform.Find("RewardButton"), button => levelController.ShowAvailableHintsReward()); break;
+				case "hints yes": done = Tap(hintsPopup.transform.Find("view"), view => hintsPopup.Confirm()); break;
+				case "hints no": done = Tap(hintsPopup.transform.Find("view"), view => hintsPopup.Discard()); break;
+				case "rate sure": done = Tap(rateUsPopup.transform.Find("view"), view => rateUsPopup.Sure()); break;
+				case "rate no": done = Tap(rateUsPopup.transform.Find("view"), view => rateUsPopup.No()); break;
+				case "rate later": done = Tap(rateUsPopup.transform.Find("view"), view => rateUsPopup.MaybeLater()); break;
+				case "games now": done = Tap(moreGamesPopup.transform.Find("view"), view => moreGamesPopup.ShowNow()); break;
+				case "games later": done = Tap(moreGamesPopup.transform.Find("view"), view => moreGamesPopup.MaybeLater()); break;
+				case "next": done = Tap(levelController, controller => controller.Next()); break;
+				case "back": done = Tap(levelController, controller => controller.ToLobby()); break;
 				case "escape": Engine.Press(KeyCode.Escape); break;
-				case "sound on": soundController.SoundOn(); break;
-				case "sound off": soundController.SoundOff(); break;
-				case "logo": logo.OpenMoreGamesLogo(); break;
-				case "plus": levelsParent.transform.GetChild(levelsParent.transform.childCount - 1).GetComponent<MoreGames>().OpenMoreGamesButton(); break;
-				case "pinch": gesture.Pinch(number(1), number(2)); break;
-				case "zoom": levelController.SetZoom(number(1)); break;
-				case "drag": Drag(new Vector2(number(1), number(2))); break;
-				case "resize": Engine.SetScreenSize(number(1), number(2)); break;
-				case "wait": Frames(number(1)); break;
+				case "sound on": done = Tap(soundController, controller => controller.SoundOn()); break;
+				case "sound off": done = Tap(soundController, controller => controller.SoundOff()); break;
+				case "logo": done = Tap(logo, moreGames => moreGames.OpenMoreGamesLogo()); break;
+				case "plus": done = Tap(levelsParent.transform.GetChild(levelsParent.transform.childCount - 1).GetComponent<MoreGames>(), moreGames => moreGames.OpenMoreGamesButton()); break;
+				case "pinch": done = Tap(gesture, pinched => pinched.Pinch(numbers[1], numbers[2])); break;
+				case "zoom": done = Tap(levelController, controller => controller.SetZoom(numbers[1])); break;
+				case "drag": done = Tap(pictures[0], picture => Drag(new Vector2(numbers[1], numbers[2]))); break;
+				case "resize": Engine.SetScreenSize(numbers[1], numbers[2]); break;
+				case "wait": Frames(numbers[1]); break;
 				case "lang": LanguageManager.Instance.ChangeLanguage(argument); break;
 				case "solveall": lobbyController.SolveAll(); break;
 				case "cheat": levelController.Replay(); break;
 				default: Console.WriteLine(HELP); return;
+			}
+			if (!done) {
+				return;
 			}
 			Frames(0.06f);
 		}

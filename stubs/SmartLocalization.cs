@@ -28,13 +28,23 @@ namespace SmartLocalization {
       get { return instance != null; }
     }
 
-    private void Load(string languageCode) {
+    private bool Load(string languageCode) {
       TextAsset file = Resources.Load<TextAsset>("Localization/" + languageCode);
+      if (file == null) {
+        return false;
+      }
       texts = JsonSerializer.Deserialize<Dictionary<string, string>>(file.text);
+      return true;
     }
 
+    /// <summary>
+    /// A language that has no file keeps the current one.
+    /// </summary>
     public void ChangeLanguage(string languageCode) {
-      Load(languageCode);
+      if (!Load(languageCode)) {
+        Debug.LogWarning("No language " + languageCode + "; the current one stays.");
+        return;
+      }
       if (OnChangeLanguage != null) {
         OnChangeLanguage(this);
       }

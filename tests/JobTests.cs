@@ -200,13 +200,13 @@ namespace FenleZo.FindDiff.Tests {
 			Assert.Equal("No hints reward", scene.levelController.hintsStateItem.CurrentState);
 			Assert.False(scene.hintsPopup.IsVisible);
 
-			Do("reward", "hints no");
+			Do("hint", "hint", "reward", "hints no");
 			Assert.Equal(1, Logged("Popup.AvailableHintsReward", "No"));
 			Assert.False(scene.hintsPopup.IsVisible);
 			Do("reward", "escape", "wait 0.1");
 			Assert.False(scene.hintsPopup.IsVisible);
 			Assert.Equal("Level", Screen);
-			Assert.Equal(2, Hints);
+			Assert.Equal(0, Hints);
 		}
 
 		[Fact]
@@ -411,7 +411,7 @@ namespace FenleZo.FindDiff.Tests {
 			Solve(1);
 			Assert.Equal(1, Logged("Level", "LevelComplete", "Itch: "));
 			Assert.Equal(0, StoredInt("rateUsInterval"));
-			Do("logo");
+			Do("back", "logo");
 			Assert.Contains("[Application] OpenURL " + scene.gameConfig.allGames, Log);
 		}
 
