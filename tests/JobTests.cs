@@ -87,7 +87,7 @@ namespace FenleZo.FindDiff.Tests {
 			Assert.Equal("active", scene.Zone(3).GetComponent<UIStateItem>().CurrentState);
 			Assert.Equal("inactive", scene.Zone(4).GetComponent<UIStateItem>().CurrentState);
 			Assert.Equal("1/7", level.answersText.text);
-			Assert.Equal("3", level.hintsText.text);
+			Assert.Equal(Hints.ToString(), level.hintsText.text);
 			Assert.Contains("[Appodeal] show 16", Log);
 		}
 
