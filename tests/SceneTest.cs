@@ -23,7 +23,6 @@ namespace FenleZo.FindDiff.Tests {
 
 		protected SceneTest() {
 			File.Delete(prefsFile);
-			PlayerPrefs.PrefsFile = prefsFile;
 			Console.SetOut(output);
 			Restart();
 		}
