@@ -170,6 +170,8 @@ namespace FenleZo.FindDiff.Tests {
 			Assert.NotNull(HintParticleOn(2));
 			Do("wait " + (scene.gameConfig.hintParticleDuration + 0.1f).ToString(CultureInfo.InvariantCulture));
 			Assert.False(first.isPlaying);
+			Do("wait 1.1");
+			Assert.Null(HintParticleOn(1));
 		}
 
 		[Fact]

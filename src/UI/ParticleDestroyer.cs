@@ -10,13 +10,13 @@ namespace FenleZo.FindDiff.UI {
     private float leftDuration = 0;
 
     /// <summary>
-    /// Stops emission when the countdown ends; nothing is destroyed here.
+    /// Stops emission when the countdown ends and destroys the object after destroyDelay.
     /// </summary>
     void Update() {
       if (leftDuration > 0) {
         leftDuration -= Time.deltaTime;
         if (leftDuration <= 0) {
-          particleSystem.Stop();
+          ScheduleDestroy();
         }
       }
     }

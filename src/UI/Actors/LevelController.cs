@@ -492,11 +492,11 @@ namespace FenleZo.FindDiff.UI.Actors
 		{
 			if (isLevelJustCompleted)
 			{
-				AnalyticsMediator.Instance.LogEvent("Level", "PlayNextLevel", "levelId", level.Id);
+				AnalyticsMediator.Instance.LogEvent("Level", "PlayNextLevel", "levelId", level?.Id ?? 0);
 			}
 			else
 			{
-				AnalyticsMediator.Instance.LogEvent("Level", "SkipToTheNextLevel", "levelId", level.Id);
+				AnalyticsMediator.Instance.LogEvent("Level", "SkipToTheNextLevel", "levelId", level?.Id ?? 0);
 			}
 
 			// Level ids start at 1; past the configured count the more-games URL opens instead of
