@@ -74,7 +74,7 @@ namespace FenleZo.FindDiff.Model.Manager {
 
 		#region IRewardedVideoAdListener
 		public void onRewardedVideoFinished(int amount, string name) {
-			Singleton<AnalyticsMediator>.Instance.LogEvent("Popup.AvailableHintsReward", AnalyticsMediator.EVENT_ACTION__WATCHED);
+			Singleton<AnalyticsMediator>.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__AVAILABLE_HINTS_REWARD, AnalyticsMediator.EVENT_ACTION__WATCHED);
 
 			if(videoWatchedCallback != null) {
 				videoWatchedCallback();

@@ -76,7 +76,7 @@ namespace FenleZo.FindDiff.UI.Actors
 
 		public void PlayLevel()
 		{
-			AnalyticsMediator.Instance.LogEvent("Lobby", "PlayLevel", "levelId", level.Id);
+			AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__LOBBY, AnalyticsMediator.EVENT_ACTION__PLAY_LEVEL, AnalyticsMediator.EVENT_PARAM__LEVEL, level.Id);
 			OpenLevel();
 		}
 
@@ -85,7 +85,7 @@ namespace FenleZo.FindDiff.UI.Actors
 		/// </summary>
 		public void ReplayLevel()
 		{
-			AnalyticsMediator.Instance.LogEvent("Lobby", "ReplayLevel", "levelId", level.Id);
+			AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__LOBBY, AnalyticsMediator.EVENT_ACTION__REPLAY_LEVEL, AnalyticsMediator.EVENT_PARAM__LEVEL, level.Id);
 			level.ResetProgress();
 			OpenLevel();
 		}

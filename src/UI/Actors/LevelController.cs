@@ -328,7 +328,7 @@ namespace FenleZo.FindDiff.UI.Actors
 		{
 			// Packs level and answer into one number, e.g. level 7, answer 3 gives 703; distinct
 			// only while answer ids stay below 100.
-			AnalyticsMediator.Instance.LogEvent("Level", "FoundAnswer", "answerCode", level.Id * 100 + answerId);
+			AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__LEVEL, AnalyticsMediator.EVENT_ACTION__FOUND_ANSWER, AnalyticsMediator.EVENT_PARAM__ANSWER_CODE, level.Id * 100 + answerId);
 
 			level.MarkAnswerAsSolved(answerId);
 
@@ -364,8 +364,8 @@ namespace FenleZo.FindDiff.UI.Actors
 
 		void LevelComplete()
 		{
-			AnalyticsMediator.Instance.LogScreen("Level.Hooray");
-			AnalyticsMediator.Instance.LogEvent("Level", "LevelComplete", "levelId", level.Id);
+			AnalyticsMediator.Instance.LogScreen(AnalyticsMediator.SCREEN_LEVEL_HOORAY);
+			AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__LEVEL, AnalyticsMediator.EVENT_ACTION__LEVEL_COMPLETE, AnalyticsMediator.EVENT_PARAM__LEVEL, level.Id);
 
 			UpdateUI();
 
@@ -475,7 +475,7 @@ namespace FenleZo.FindDiff.UI.Actors
 		/////////////////////////////////////////////////////////////////////////////////////////
 		public void ToLobby()
 		{
-			AnalyticsMediator.Instance.LogEvent("Level", "BackToLobby");
+			AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__LEVEL, AnalyticsMediator.EVENT_ACTION__BACK_TO_LOBBY);
 
 			HideLevelCompleteEffects();
 
@@ -492,11 +492,11 @@ namespace FenleZo.FindDiff.UI.Actors
 		{
 			if (isLevelJustCompleted)
 			{
-				AnalyticsMediator.Instance.LogEvent("Level", "PlayNextLevel", "levelId", level?.Id ?? 0);
+				AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__LEVEL, AnalyticsMediator.EVENT_ACTION__PLAY_NEXT_LEVEL, AnalyticsMediator.EVENT_PARAM__LEVEL, level?.Id ?? 0);
 			}
 			else
 			{
-				AnalyticsMediator.Instance.LogEvent("Level", "SkipToTheNextLevel", "levelId", level?.Id ?? 0);
+				AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__LEVEL, AnalyticsMediator.EVENT_ACTION__SKIP_TO_THE_NEXT_LEVEL, AnalyticsMediator.EVENT_PARAM__LEVEL, level?.Id ?? 0);
 			}
 
 			// Level ids start at 1; past the configured count the more-games URL opens instead of
@@ -531,7 +531,7 @@ namespace FenleZo.FindDiff.UI.Actors
 				return;
 			}
 
-			AnalyticsMediator.Instance.LogEvent("Level", "UseHint", "leftHints", User.Instance.Hints);
+			AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__LEVEL, AnalyticsMediator.EVENT_ACTION__USE_HINT, AnalyticsMediator.EVENT_PARAM__LEFT_HINTS, User.Instance.Hints);
 
 			User.Instance.UseHint();
 			UpdateUI();
@@ -564,8 +564,8 @@ namespace FenleZo.FindDiff.UI.Actors
 		/////////////////////////////////////////////////////////////////////////////////////////
 		public void ShowAvailableHintsReward()
 		{
-			AnalyticsMediator.Instance.LogScreen("Popup.AvailableHintsReward");
-			AnalyticsMediator.Instance.LogEvent("Level", "HintRewardClick", "levelId", level.Id);
+			AnalyticsMediator.Instance.LogScreen(AnalyticsMediator.SCREEN_POPUP_AVAILABLE_HINTS_REWARD);
+			AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__LEVEL, AnalyticsMediator.EVENT_ACTION__HINT_REWARD_CLICK, AnalyticsMediator.EVENT_PARAM__LEVEL, level.Id);
 
 			PopupAvailableHintsRewardController.Instance.Show(RewardedVideoWatched);
 		}

@@ -13,14 +13,14 @@ namespace FenleZo.FindDiff.UI.Actors
 		/////////////////////////////////////////////////////////////////////////////////////////
 		public void OpenMoreGamesLogo()
 		{
-			AnalyticsMediator.Instance.LogEvent("Lobby", "MoreGames.Logo");
+			AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__LOBBY, AnalyticsMediator.EVENT_ACTION__MORE_GAMES_LOGO);
 
 			OpenMoreGames();
 		}
 
 		public void OpenMoreGamesButton()
 		{
-			AnalyticsMediator.Instance.LogEvent("Lobby", "MoreGames.Plus");
+			AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__LOBBY, AnalyticsMediator.EVENT_ACTION__MORE_GAMES_PLUS);
 
 			OpenMoreGames();
 		}

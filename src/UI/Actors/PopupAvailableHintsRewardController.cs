@@ -89,14 +89,14 @@ namespace FenleZo.FindDiff.UI.Actors
 	
 		public void Discard()
 		{
-			AnalyticsMediator.Instance.LogEvent("Popup.AvailableHintsReward", "No");
+			AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__AVAILABLE_HINTS_REWARD, AnalyticsMediator.EVENT_ACTION__NO);
 
 			Hide();
 		}
 	
 		public void Confirm()
 		{
-			AnalyticsMediator.Instance.LogEvent("Popup.AvailableHintsReward", "Yes");
+			AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__AVAILABLE_HINTS_REWARD, AnalyticsMediator.EVENT_ACTION__YES);
 
 			// The popup hides first; the stored callback is passed to the ad and grants hints when
 			// it is watched.

@@ -54,7 +54,7 @@ namespace FenleZo.FindDiff.UI.Actors
 		/////////////////////////////////////////////////////////////////////////////////////////
 		public void Show()
 		{
-			AnalyticsMediator.Instance.LogScreen("Popup.MoreGames");
+			AnalyticsMediator.Instance.LogScreen(AnalyticsMediator.SCREEN_POPUP_MORE_GAMES);
 
 			view.SetActive(true);
 
@@ -75,14 +75,14 @@ namespace FenleZo.FindDiff.UI.Actors
 	
 		public void MaybeLater()
 		{
-			AnalyticsMediator.Instance.LogEvent("Popup.MoreGames", "MaybeLater");
+			AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__MORE_GAMES, AnalyticsMediator.EVENT_ACTION__MAYBE_LATER);
 
 			Hide();
 		}
 	
 		public void ShowNow()
 		{
-			AnalyticsMediator.Instance.LogEvent("Popup.MoreGames", "Yes");
+			AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__MORE_GAMES, AnalyticsMediator.EVENT_ACTION__YES);
 
 			// The URL opens before the popup hides, which also stops the particle and restores the
 			// banner.

@@ -41,7 +41,7 @@ namespace FenleZo.FindDiff.UI.Actors {
     }
 
     public void Show() {
-      AnalyticsMediator.Instance.LogScreen("Popup.RateUs");
+      AnalyticsMediator.Instance.LogScreen(AnalyticsMediator.SCREEN_POPUP_RATE_US);
 
       view.SetActive(true);
 
@@ -64,7 +64,7 @@ namespace FenleZo.FindDiff.UI.Actors {
     }
 
     public void No() {
-      AnalyticsMediator.Instance.LogEvent("Popup.RateUs", "No");
+      AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__RATE_US, AnalyticsMediator.EVENT_ACTION__NO);
 
       User.Instance.RateUsAnswerNo();
 
@@ -72,7 +72,7 @@ namespace FenleZo.FindDiff.UI.Actors {
     }
 
     public void MaybeLater() {
-      AnalyticsMediator.Instance.LogEvent("Popup.RateUs", "MaybeLater");
+      AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__RATE_US, AnalyticsMediator.EVENT_ACTION__MAYBE_LATER);
 
       User.Instance.RateUsAnswerLater();
 
@@ -80,7 +80,7 @@ namespace FenleZo.FindDiff.UI.Actors {
     }
 
     public void Sure() {
-      AnalyticsMediator.Instance.LogEvent("Popup.RateUs", "Yes");
+      AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__RATE_US, AnalyticsMediator.EVENT_ACTION__YES);
 
       User.Instance.RateUsAnswerRate();
 

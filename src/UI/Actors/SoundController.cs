@@ -16,13 +16,13 @@ namespace FenleZo.FindDiff.UI.Actors {
     }
 
     public void SoundOff() {
-      AnalyticsMediator.Instance.LogEvent("Lobby", "SoundOff");
+      AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__LOBBY, AnalyticsMediator.EVENT_ACTION__SOUND_OFF);
 
       stateItem.SetStateInactive();
     }
 
     public void SoundOn() {
-      AnalyticsMediator.Instance.LogEvent("Lobby", "SoundOn");
+      AnalyticsMediator.Instance.LogEvent(AnalyticsMediator.EVENT_CATEGORY__LOBBY, AnalyticsMediator.EVENT_ACTION__SOUND_ON);
 
       stateItem.SetStateActive();
     }
