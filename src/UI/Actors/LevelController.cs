@@ -14,7 +14,7 @@ namespace FenleZo.FindDiff.UI.Actors
 	/// the hint counter and the shared zoom of both areas.
 	/// </summary>
 	[DisallowMultipleComponent]
-	[SelectionBaseAttribute]
+	[SelectionBase]
 	public class LevelController : Singleton<LevelController>
 	{
 		/////////////////////////////////////////////////////////////////////////////////////////

@@ -12,7 +12,7 @@ namespace FenleZo.FindDiff.UI.Actors
 	/// other screens iterate.
 	/// </summary>
 	[DisallowMultipleComponent]
-	[SelectionBaseAttribute]
+	[SelectionBase]
 	public class LobbyController : Singleton<LobbyController>
 	{
 		/////////////////////////////////////////////////////////////////////////////////////////

@@ -8,7 +8,7 @@ namespace FenleZo.FindDiff.UI.Actors
 	/// Singleton wrapper for the particle system played behind the popups.
 	/// </summary>
 	[DisallowMultipleComponent]
-	[SelectionBaseAttribute]
+	[SelectionBase]
 	public class MainParticle : Singleton<MainParticle>
 	{
 		/////////////////////////////////////////////////////////////////////////////////////////

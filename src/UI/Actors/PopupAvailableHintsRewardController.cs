@@ -11,7 +11,7 @@ namespace FenleZo.FindDiff.UI.Actors
 	/// visible part.
 	/// </summary>
 	[DisallowMultipleComponent]
-	[SelectionBaseAttribute]
+	[SelectionBase]
 	public class PopupAvailableHintsRewardController : Singleton<PopupAvailableHintsRewardController>
 	{
 		/////////////////////////////////////////////////////////////////////////////////////////

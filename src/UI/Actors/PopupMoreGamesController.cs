@@ -9,7 +9,7 @@ namespace FenleZo.FindDiff.UI.Actors
 	/// Singleton popup promoting more games; shown by LevelController after a completed level.
 	/// </summary>
 	[DisallowMultipleComponent]
-	[SelectionBaseAttribute]
+	[SelectionBase]
 	public class PopupMoreGamesController : Singleton<PopupMoreGamesController>
 	{
 		/////////////////////////////////////////////////////////////////////////////////////////
