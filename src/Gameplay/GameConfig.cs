@@ -173,9 +173,7 @@ namespace FenleZo.FindDiff.Gameplay
 		{
 			get
 			{
-				string s = "unused";
-				s = googlePlayUnityAds;
-				return s;
+				return googlePlayUnityAds;
 			}
 		}
 		/// <summary>
@@ -243,7 +241,7 @@ namespace FenleZo.FindDiff.Gameplay
 				string prefix = string.Empty;
 				// GooglePlay and Amazon get no prefix; every later store gets its label, e.g.
 				// OtherItch gives "Itch: ".
-				if((int)androidStore < (int)AndroidStores.OtherLgworld)
+				if(androidStore < AndroidStores.OtherLgworld)
 				{
 					prefix = string.Empty;
 				}

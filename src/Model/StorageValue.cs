@@ -142,7 +142,7 @@ namespace FenleZo.FindDiff.Model {
 					return _temp_value_bool;
 				}
 				// Stored as 1 or 0. Any other number reads as false.
-				return PlayerPrefs.GetInt(id)==1?true:false; 
+				return PlayerPrefs.GetInt(id)==1; 
 			}
 			set { 
 				PlayerPrefs.SetInt(id,value?1:0);

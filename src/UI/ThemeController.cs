@@ -38,37 +38,27 @@ namespace FenleZo.FindDiff.UI {
     /// </summary>
     public void ApplyTheme() {
       if (image != null && imageColorName != string.Empty) {
-        Color color = User.Instance.themeConfig.GetColorByName(imageColorName);
-
-        image.color = color;
+        image.color = User.Instance.themeConfig.GetColorByName(imageColorName);
       }
 
       if (text != null && textColorName != string.Empty) {
-        Color color = User.Instance.themeConfig.GetColorByName(textColorName);
-
-        text.color = color;
+        text.color = User.Instance.themeConfig.GetColorByName(textColorName);
       }
 
       if (outline != null && outlineColorName != string.Empty) {
-        Color color = User.Instance.themeConfig.GetColorByName(outlineColorName);
-
-        outline.effectColor = color;
+        outline.effectColor = User.Instance.themeConfig.GetColorByName(outlineColorName);
       }
 
       if (particleSystem != null && particleSystemColorBySpeedName != string.Empty) {
-        ParticleSystem ps = particleSystem;
-
         // Particle modules are proxies onto the system, so assigning through this local copy
         // changes the system itself. The module's enabled flag is not touched.
-        ParticleSystem.ColorBySpeedModule colorModule = ps.colorBySpeed;
+        ParticleSystem.ColorBySpeedModule colorModule = particleSystem.colorBySpeed;
 
         colorModule.color = User.Instance.themeConfig.GetGradientByName(particleSystemColorBySpeedName);
       }
 
       if (particleSystem != null && particleSystemColorOverLifetime != string.Empty) {
-        ParticleSystem ps = particleSystem;
-
-        ParticleSystem.ColorOverLifetimeModule colorModule = ps.colorOverLifetime;
+        ParticleSystem.ColorOverLifetimeModule colorModule = particleSystem.colorOverLifetime;
 
         colorModule.color = User.Instance.themeConfig.GetGradientByName(particleSystemColorOverLifetime);
       }
